@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.Windows;
 using System.Windows.Controls;
 
@@ -9,9 +10,16 @@ namespace tcfpkgui
     /// </summary>
     public partial class Window1 : Window
     {
+        private readonly ViewModel vm = ViewModel.GetInstace();
+
         public Window1()
         {
             InitializeComponent();
+            ViewModel.log = s => logbox.AppendText(s + Environment.NewLine);
+            // The catalogue loads before the binding: catlist is a plain List and announces no change.
+            PackageIni.Load("packages.ini");
+            vm.ResetFilter();
+            DataContext = vm;
         }
 
         /// <summary>
@@ -20,6 +28,32 @@ namespace tcfpkgui
         private void Window_Activated(object sender, EventArgs e)
         {
 
+        }
+
+        private void Search_TextChanged(object sender, TextChangedEventArgs e)
+        {
+            if (searchbox.Text.Length == 0)
+                vm.ResetFilter();
+            else
+                vm.SetFilter(searchbox.Text);
+        }
+
+        private void Category_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            if (catbox.SelectedItem is Category cat)
+                vm.SelectCategory(cat.id);
+        }
+
+        private void Run_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                Process.Start(((Package)pkgbox.SelectedItem).abs_exe_path);
+            }
+            catch (Exception ex)
+            {
+                ViewModel.log(ex.Message);
+            }
         }
     }
 }
