@@ -18,7 +18,7 @@ namespace tcfpkgui
         public string desc_short { get; set; }
         public string size { get; set; }
         public string desc_source { get { return GetKey("description_source", "источник: "); } }
-        public string autoexec { get { return GetKey("description_source", "источник: "); } }
+        public string autoexec { get { return GetKey("autoexec"); } }
         public bool autoupdate { get; set; }
         public bool assoc_enter { get; set; }
         public bool assoc_defined { get { return installed && extra.ContainsKey("assoc_enter"); } }

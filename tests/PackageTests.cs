@@ -34,6 +34,12 @@ namespace tcfpkgui.Tests
         }
 
         [Fact]
+        public void AutoexecReadsItsOwnKey()
+        {
+            Assert.Equal("run.bat", Make("foo", "autoexec", "run.bat", "description_source", "site").autoexec);
+        }
+
+        [Fact]
         public void SizeDescriptionsAndExtensions()
         {
             var p = Make("foo", "description_long", "a\\nb", "assoc_enter", "zip,rar x", "assoc_f4", "txt,zip");
