@@ -38,7 +38,7 @@ namespace tcfpkgui
                 if (eq >= 0)
                     keys[line.Substring(0, eq).Trim()] = line.Substring(eq + 1).Trim();
             }
-            ViewModel vm = ViewModel.GetInstace();
+            ViewModel vm = ViewModel.GetInstance();
             foreach (var cat in sections.Where(s => s.Key == "_categories").SelectMany(s => s.Value))
                 vm.AddCat(cat.Key, cat.Value);
             foreach (var s in sections)

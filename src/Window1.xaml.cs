@@ -10,7 +10,7 @@ namespace tcfpkgui
     /// </summary>
     public partial class Window1 : Window
     {
-        private readonly ViewModel vm = ViewModel.GetInstace();
+        private readonly ViewModel vm = ViewModel.GetInstance();
 
         public Window1()
         {

@@ -6,13 +6,13 @@ using System.ComponentModel;
 namespace tcfpkgui
 {
     /// <summary>
-    /// Single shared instance. The constructor is private, so callers get it through GetInstace.
+    /// Single shared instance. The constructor is private, so callers get it through GetInstance.
     /// </summary>
     class ViewModel: INotifyPropertyChanged
     {
         private static readonly ViewModel instance = new ViewModel();
 
-        public static ViewModel GetInstace()
+        public static ViewModel GetInstance()
         {
             return instance;
         }

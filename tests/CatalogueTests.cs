@@ -11,7 +11,7 @@ namespace tcfpkgui.Tests
     public class CatalogueTests
     {
         static readonly List<string> logged = new List<string>();
-        static readonly ViewModel vm = ViewModel.GetInstace();
+        static readonly ViewModel vm = ViewModel.GetInstance();
 
         static CatalogueTests()
         {
