@@ -115,17 +115,15 @@ namespace tcfpkgui
                 // Literal backslash-n pairs in the source text become real line breaks.
                 desc_long = st.Replace("\\n", "\n");
             }
-            char[] charSeparator = { ' ' };
-            char[] charSeparator1 = { ',' };
             if (d.TryGetValue("assoc_enter", out st))
             {
                 // Only the text before the first space is read, as a comma list. For example,
                 // "zip,rar x" gives {zip, rar}, and the set merges duplicates.
-                extensions.UnionWith(st.Split(charSeparator)[0].Split(new[] { ',' }));
+                extensions.UnionWith(st.Split(' ')[0].Split(','));
             }
             if (d.TryGetValue("assoc_f4", out st))
             {
-                extensions.UnionWith(st.Split(charSeparator)[0].Split(charSeparator1));
+                extensions.UnionWith(st.Split(' ')[0].Split(','));
             }
 
             // Only the exact lowercase "true" counts.
