@@ -165,14 +165,14 @@ namespace tcfpkgui
 
         }
 
-        public string GetKey(string id, string prefix = "")
+        public string GetKey(string key, string prefix = "")
         {
-            if (extra.ContainsKey(id)) return prefix + extra[id];
+            if (extra.ContainsKey(key)) return prefix + extra[key];
             return "";
         }
-        public bool GetBoolF(string id)
+        public bool GetBoolF(string key)
         {
-            return !extra.ContainsKey(id) || (extra[id] != "0" && extra[id] != "false");
+            return !extra.ContainsKey(key) || (extra[key] != "0" && extra[key] != "false");
         }
 
     }

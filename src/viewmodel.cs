@@ -25,9 +25,9 @@ namespace tcfpkgui
         public Dictionary<string, Category> catdict = new Dictionary<string, Category>();
         private string selected_cat;
         private System.Threading.CancellationTokenSource cts;
-        public Package GetPackage(string name)
+        public Package GetPackage(string id)
         {
-            return allpkgs.Find( p => p.id == name);
+            return allpkgs.Find( p => p.id == id);
         }
         private ViewModel()
         {
